@@ -19,7 +19,7 @@ public class Csv
     /// 要素粒度の型
     /// </summary>
     [System.Serializable]
-    public struct String
+    public class String
     {
         public string data;
         public String(string data) { this.data = data; }
@@ -72,6 +72,16 @@ public class Csv
                 result += i + "|";
             }
             return new String(result);
+        }
+
+        public IEnumerator<int> GetEnumerator()
+        {
+            return ((List<int>)this).GetEnumerator();
+        }
+
+        public void Add(int id)
+        {
+            data += id + "|";
         }
 
         public static implicit operator LinkedList<int>(String self)

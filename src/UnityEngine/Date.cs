@@ -68,7 +68,7 @@ namespace UnityEngine
             Hour = hour;
         }
 
-        public string ToString()
+        public override string ToString()
         {
             return "第" + Day + "天" + Hour + "点";
         }
