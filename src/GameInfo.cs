@@ -279,8 +279,8 @@ public static class GameInfo
                 temp = 0;
             }
 
-            OnMasksMoney?.Invoke(temp);
             masksMoney = temp;
+            OnMasksMoney?.Invoke(temp);
         }
     }
 
