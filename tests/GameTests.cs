@@ -149,6 +149,7 @@ public class GameTests
         Play.Run("click OK");
         Assert.Equal(mood - 5, GameInfo.Mood);
         Assert.Equal((int)(price * 1.5f + 0.5f), GameInfo.MasksMoney);
+        Assert.Equal("口罩当前价格: " + GameInfo.GetMasksMoney + " 元", Play.TextOf("MasksMoneyText"));
         Assert.Equal(stock - 3, GameInfo.MasksStock);
         Assert.Equal((int)(cost * 1.2f + 0.5f), Play.Activity(10002).money);
         Assert.Equal("EventText: " + shown[1].text, Play.Line("EventText"));
@@ -174,7 +175,7 @@ public class GameTests
     }
 
     [Fact]
-    public void ADangerousOutingAddsQuarantineNewsForTwoWeeks()
+    public void ADangerousOutingAddsQuarantineNews()
     {
         Play.NewGame(1);
         Play.OnlyNews(2001);
