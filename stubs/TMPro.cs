@@ -12,7 +12,7 @@ namespace TMPro
 
     public enum TextAlignmentOptions
     {
-        Left, Center, Right
+        Center
     }
 
     public class TextMeshPro : MonoBehaviour

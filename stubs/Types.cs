@@ -243,7 +243,7 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
-        UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+        MiddleCenter
     }
 
     [RequireComponent(typeof(MeshRenderer))]

@@ -39,7 +39,7 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton
         {
-            Left, Right, Middle
+            Left
         }
 
         public InputButton button;
