@@ -46,7 +46,6 @@ namespace UnityEngine
         {
             go.transform.SetParent(null);
             roots.Remove(go);
-            go.prefab = true;
             return go;
         }
 
@@ -60,13 +59,19 @@ namespace UnityEngine
         public static List<GameObject> Visible()
         {
             return SceneObjects().Where(go => go.activeInHierarchy
-                && !Path(go).Any(o => o.GetComponent<CanvasGroup>() is CanvasGroup g && g.alpha == 0)).ToList();
+                && !Groups(go).Any(g => g.alpha == 0)).ToList();
         }
 
         static IEnumerable<GameObject> Path(GameObject go)
         {
             for (Transform t = go.transform; t != null; t = t.parent)
                 yield return t.gameObject;
+        }
+
+        /// <summary>The CanvasGroups on the object and its ancestors.</summary>
+        static IEnumerable<CanvasGroup> Groups(GameObject go)
+        {
+            return Path(go).Select(o => o.GetComponent<CanvasGroup>()).Where(g => g);
         }
 
         /// <summary>Runs one frame: Start, Update, coroutines, then a pending scene switch.</summary>
@@ -102,8 +107,8 @@ namespace UnityEngine
             mouseDown = true;
             Camera camera = Object.FindObjectOfType<Camera>();
             Vector2 point = target.transform.position;
-            bool reaches = Path(target).All(o => !(o.GetComponent<CanvasGroup>() is CanvasGroup g && !g.blocksRaycasts)
-                && o.components.OfType<Image>().All(image => image.IsRaycastLocationValid(point, camera)));
+            bool reaches = Groups(target).All(g => g.blocksRaycasts)
+                && Path(target).All(o => o.components.OfType<Image>().All(image => image.IsRaycastLocationValid(point, camera)));
             GameObject handler = reaches ? Path(target).FirstOrDefault(o => o.GetComponent<IPointerClickHandler>() != null) : null;
             if (handler != null)
                 foreach (IPointerClickHandler h in handler.components.OfType<IPointerClickHandler>().ToList())
@@ -120,7 +125,7 @@ namespace UnityEngine
 
         internal static bool Interactable(Component c)
         {
-            return !Path(c.gameObject).Any(o => o.GetComponent<CanvasGroup>() is CanvasGroup g && !g.interactable);
+            return Groups(c.gameObject).All(g => g.interactable);
         }
 
         static IEnumerable<Component> Live()
@@ -154,7 +159,7 @@ namespace UnityEngine
         /// <summary>Runs Awake on the components of an active object and its children that have not had it.</summary>
         internal static void Awaken(GameObject go)
         {
-            if (building || go.prefab || !go.activeInHierarchy || !roots.Contains(go.Root))
+            if (building || !go.activeInHierarchy || !roots.Contains(go.Root))
                 return;
             foreach (GameObject o in go.Tree().ToList())
                 if (o.activeInHierarchy)

@@ -86,7 +86,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
         internal bool kept;
-        internal bool prefab;
 
         public Transform transform { get; }
 
