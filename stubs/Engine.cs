@@ -80,12 +80,7 @@ namespace UnityEngine
             frame++;
             time += Time.deltaTime;
             List<Component> live = Live().ToList();
-            foreach (Component c in live)
-                if (!c.started && Runs(c))
-                {
-                    c.started = true;
-                    Send(c, "Start");
-                }
+            Start(live);
             foreach (Component c in live)
                 if (c.started && Runs(c))
                     Send(c, "Update");
@@ -99,6 +94,17 @@ namespace UnityEngine
                 Switch(pendingScene);
             else if (pendingLoad != null && pendingLoad.allowSceneActivation)
                 Switch(pendingLoadScene);
+        }
+
+        /// <summary>Runs Start on the components that run and have not had it.</summary>
+        static void Start(List<Component> live)
+        {
+            foreach (Component c in live)
+                if (!c.started && Runs(c))
+                {
+                    c.started = true;
+                    Send(c, "Start");
+                }
         }
 
         /// <summary>A click on an object: mouse button 0 goes down for one frame.</summary>
@@ -189,6 +195,7 @@ namespace UnityEngine
             r.until = time + (r.steps.Current is YieldInstruction wait ? wait.seconds : 0);
         }
 
+        /// <summary>Loads a scene: its objects get Awake and then Start before the frame ends, as before Unity draws it.</summary>
         static void Switch(string name)
         {
             pendingScene = null;
@@ -207,6 +214,7 @@ namespace UnityEngine
             }
             foreach (GameObject root in roots.ToList())
                 Awaken(root);
+            Start(Live().ToList());
         }
 
         internal static void Destroy(Object obj)

@@ -1,6 +1,7 @@
 /*
  * Stand-in for Unity's scene module (UnityEngine.SceneManagement). A load switches at the end of
- * the frame: the objects not kept by DontDestroyOnLoad go and the scene's registered set-up runs.
+ * the frame: the objects not kept by DontDestroyOnLoad go, the scene's registered set-up runs and its
+ * objects get Awake and Start.
  */
 namespace UnityEngine.SceneManagement
 {

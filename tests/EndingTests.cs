@@ -21,7 +21,6 @@ public class EndingTests
         GameInfo.Health = 100;
         GameInfo.Mood = 100;
         Play.Do("Rest", "睡觉");
-        Play.Run("wait 0.1");
         Assert.Equal("TextJob: " + job, Play.Line("TextJob"));
         Assert.Equal("TextTitle: 身心健康", Play.Line("TextTitle"));
     }
@@ -95,9 +94,9 @@ public class EndingTests
         Play.Do("Rest", "睡觉");
         Play.Run("wait 1.1", "tap", "wait 1");
         Assert.NotNull(Play.Line("BadEndingManager"));
-        Play.Run("wait 1", "tap", "wait 0.1");
+        Play.Run("wait 1", "tap");
         Assert.False(File.Exists(GameInfo.SavePath));
         Assert.NotNull(Play.Line("Start"));
-        Assert.Null(Play.Line("AdvicePanel"));
+        Assert.All(new[] { "OptionMenu", "TutorialMenu", "AskWindow", "AdvicePanel" }, panel => Assert.Null(Play.Line(panel)));
     }
 }
