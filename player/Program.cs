@@ -70,7 +70,7 @@ public static class Program
     }
 
     /// <summary>
-    /// 可见物体，每个一行：名字、文本、进度条、图片、动画状态、音量
+    /// 可见物体，每个一行：名字、文本（透明的不显示）、进度条、图片、动画状态、音量
     /// </summary>
     public static List<string> Show()
     {
@@ -79,7 +79,7 @@ public static class Program
         {
             string line = go.name + ":";
             Text text = go.GetComponent<Text>();
-            if (text && text.text != "")
+            if (text && text.text != "" && text.color.a > 0)
             {
                 line += " " + text.text.Replace("\n", " ");
             }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -105,10 +106,15 @@ public class GameTests
     public void BuyingAMaskTakesItsPriceAndStock()
     {
         Play.NewGame(1);
+        GameInfo.Masks = 1;
+        Play.Run("wait 2");
+        Play.Do("Rest", "户外锻炼");
         (int masks, int stock, int money, int price) = (GameInfo.Masks, GameInfo.MasksStock, GameInfo.Money, GameInfo.GetMasksMoney);
         Play.Run("click BuyMasks");
         Assert.Equal((masks + 1, stock - 1, money - price), (GameInfo.Masks, GameInfo.MasksStock, GameInfo.Money));
         Assert.Equal(masks + 1 + " 个", Play.TextOf("MasksText"));
+        List<string> shown = Program.Show();
+        Assert.Equal("Change:", shown[shown.FindIndex(line => line.StartsWith("MasksText:")) + 1]);
         GameInfo.Money = price - 1;
         Play.Run("click BuyMasks");
         GameInfo.Money = 1000;
