@@ -43,6 +43,7 @@ public class GameManager : MonoBehaviour
                 InitEventInfos();
                 InitNewnews();
                 InitRole();
+                setEndDay();
             }
         }
         else
@@ -50,11 +51,9 @@ public class GameManager : MonoBehaviour
             InitEventInfos();
             InitNewnews();
             InitRole();
+            //在初始化角色数据完成后，随机生成结束天数（读取的存档沿用其结束天数）。
+            setEndDay();
         }
-
-
-        //在初始化角色数据完成后，随机生成结束天数。
-        setEndDay();
 
         //添加了成就
         SingletonMono<AchievementManager>.Instance.initAchievementStuff();

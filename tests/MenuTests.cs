@@ -135,7 +135,7 @@ public class MenuTests
     {
         Play.NewGame(1);
         Play.NextMorning();
-        (int day, string role, int money, int health) = (GameInfo.Date.Day, GameInfo.Role.name, GameInfo.Money, GameInfo.Health);
+        (int day, string role, int money, int health, int endDay) = (GameInfo.Date.Day, GameInfo.Role.name, GameInfo.Money, GameInfo.Health, GameInfo.EndDay);
         Play.Start(restart: true);
         Play.Run("tap", "tap", "click Start", "wait 1", "click Continue", "wait 3");
         Assert.Equal("第" + day + "天", Play.TextOf("DayText"));
@@ -143,5 +143,6 @@ public class MenuTests
         Assert.Equal(role, GameObject.Find("RoleButton").GetComponentInChildren<Text>().text);
         Assert.Equal(money + " 元", Play.TextOf("MoneyText"));
         Assert.Equal(health, GameInfo.Health);
+        Assert.Equal(endDay, GameInfo.EndDay);
     }
 }
