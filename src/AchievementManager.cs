@@ -326,7 +326,7 @@ public class AchievementManager : SingletonMono<AchievementManager>
             studyTimes++;
         }
         if (id == 30001 || id == 30002 || id == 30003 || id == 30004 || id == 30005 || id == 30006 || 
-            id == 30009 || id == 300010 || id == 300011 || id == 300012)
+            id == 30009 || id == 30010 || id == 30011 || id == 30012)
         {
             haveWorked = true;
         }
