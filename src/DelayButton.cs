@@ -9,6 +9,10 @@ public class DelayButton : Button
 {
     public override void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
     {
+        if (eventData.button != UnityEngine.EventSystems.PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
+        {
+            return;
+        }
         StartCoroutine(Click());
     }
 

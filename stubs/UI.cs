@@ -88,9 +88,20 @@ namespace UnityEngine.UI
     {
         public UnityEvent onClick = new UnityEvent();
 
+        public bool IsActive()
+        {
+            return enabled && gameObject.activeInHierarchy;
+        }
+
+        /// <summary>Interactable unless a CanvasGroup on its path says otherwise.</summary>
+        public bool IsInteractable()
+        {
+            return Engine.Interactable(this);
+        }
+
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left && enabled && gameObject.activeInHierarchy && Engine.Interactable(this))
+            if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable())
                 onClick.Invoke();
         }
     }

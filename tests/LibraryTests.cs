@@ -15,6 +15,12 @@ public class LibraryTests
         GameObject go = new GameObject("Delayed");
         int clicks = 0;
         go.AddComponent<DelayButton>().onClick.AddListener(() => clicks++);
+        CanvasGroup group = go.AddComponent<CanvasGroup>();
+        group.interactable = false;
+        Engine.Click(go);
+        Play.Run("wait 0.6");
+        Assert.Equal(0, clicks);
+        group.interactable = true;
         Engine.Click(go);
         for (int i = 0; i < 23; i++)
         {
