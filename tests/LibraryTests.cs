@@ -117,9 +117,11 @@ public class LibraryTests
     {
         UnityEngine.Event<int> withValue = new UnityEngine.Event<int>();
         int got = 0;
+        withValue.OnTrigger(1);
         withValue.trigger += value => got = value;
         withValue.OnTrigger(5);
         UnityEngine.Event plain = new UnityEngine.Event();
+        plain.OnTrigger();
         plain.trigger += () => got++;
         plain.OnTrigger();
         Assert.Equal(6, got);

@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public void OnTrigger(T value)
         {
-            trigger(value);
+            trigger?.Invoke(value);
         }
     }
 
@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public void OnTrigger()
         {
-            trigger();
+            trigger?.Invoke();
         }
     }
 }
