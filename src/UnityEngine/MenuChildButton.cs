@@ -33,8 +33,9 @@ namespace UnityEngine
         /// <param name="width">可选左右按钮</param>
         public MenuChildButton(Transform self,Transform parent,GameObject gameObject,int count,int width=3)
         {
-            // A count of 0 or less returns before table and canvasGroup are set.
-            if (count <= 0)
+            // A negative count returns before table and canvasGroup are set; a count of 0 gives an
+            // empty grid.
+            if (count < 0)
                 return;
             // Rows are rounded up: 7 buttons at width 3 give 3 rows and 9 buttons, and Init later
             // blanks the two spare ones.
@@ -58,7 +59,7 @@ namespace UnityEngine
             this.self= self.GetComponent<RectTransform>();
             // The grid keeps the container's width and takes the prototype's height once per row.
             SetSize(this.self.sizeDelta.x, selfChile.sizeDelta.y * hight);
-            if (!canvasGroup)
+            if (!self.GetComponent<CanvasGroup>())
                 canvasGroup = self.gameObject.AddComponent<CanvasGroup>();
             else
                 canvasGroup = self.GetComponent<CanvasGroup>();
@@ -80,10 +81,11 @@ namespace UnityEngine
                     RectTransform box = widths.GetComponent<RectTransform>();
                     // Column j of n sits at anchor and pivot j/(n-1). With three columns these are
                     // 0, 0.5 and 1, so the outer buttons sit against the edges and the middle one
-                    // is centred.
-                    box.anchorMin = new Vector2(wCount * (1.0f / (hights.Count - 1)), 0);
-                    box.anchorMax = new Vector2(wCount * (1.0f / (hights.Count - 1)), 0);
-                    box.pivot = new Vector2(wCount * (1.0f / (hights.Count - 1)), 0);
+                    // is centred. A single column is centred too.
+                    float x = hights.Count > 1 ? wCount * (1.0f / (hights.Count - 1)) : 0.5f;
+                    box.anchorMin = new Vector2(x, 0);
+                    box.anchorMax = new Vector2(x, 0);
+                    box.pivot = new Vector2(x, 0);
                     // Row 0 is placed lowest, 25 units above the bottom, and each later row sits
                     // one row height higher.
                     box.anchoredPosition = new Vector2(0, hCount * (hight/table.Count)+25);
