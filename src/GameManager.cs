@@ -279,14 +279,14 @@ public class GameManager : MonoBehaviour
         GameInfo.Role = new Role(csv, roleId);
 
         // 随机生成角色属性
-        GameInfo.Health  = Random.Range(GameInfo.Role.healthMin - 1, GameInfo.Role.healthMax);
-        GameInfo.Hunger  = Random.Range(GameInfo.Role.hungerMin - 1, GameInfo.Role.hungerMax);
-        GameInfo.Mood    = Random.Range(GameInfo.Role.moodMin - 1, GameInfo.Role.moodMax);
-        GameInfo.Money   = Random.Range(GameInfo.Role.moneyMin - 1, GameInfo.Role.moneyMax);
-        GameInfo.Food    = Random.Range(GameInfo.Role.foodMin - 1, GameInfo.Role.foodMax);
-        GameInfo.Masks   = Random.Range(GameInfo.Role.masksMin - 1, GameInfo.Role.masksMax);
-        GameInfo.MasksStock = Random.Range(GameInfo.Role.masksStockMin - 1, GameInfo.Role.masksStockMax);
-        GameInfo.MasksMoney = Random.Range(GameInfo.Role.masksMoneyMin - 1, GameInfo.Role.masksMoneyMax);
+        GameInfo.Health  = Random.Range(GameInfo.Role.healthMin, GameInfo.Role.healthMax + 1);
+        GameInfo.Hunger  = Random.Range(GameInfo.Role.hungerMin, GameInfo.Role.hungerMax + 1);
+        GameInfo.Mood    = Random.Range(GameInfo.Role.moodMin, GameInfo.Role.moodMax + 1);
+        GameInfo.Money   = Random.Range(GameInfo.Role.moneyMin, GameInfo.Role.moneyMax + 1);
+        GameInfo.Food    = Random.Range(GameInfo.Role.foodMin, GameInfo.Role.foodMax + 1);
+        GameInfo.Masks   = Random.Range(GameInfo.Role.masksMin, GameInfo.Role.masksMax + 1);
+        GameInfo.MasksStock = Random.Range(GameInfo.Role.masksStockMin, GameInfo.Role.masksStockMax + 1);
+        GameInfo.MasksMoney = Random.Range(GameInfo.Role.masksMoneyMin, GameInfo.Role.masksMoneyMax + 1);
 
         // 随机生成角色特殊事件
         foreach (NewsInfo newsInfo in GameInfo.NewsInfos)

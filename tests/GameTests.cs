@@ -13,8 +13,8 @@ public class GameTests
         Play.NewGame(0);
         Role role = GameInfo.Role;
         Assert.Equal(0, role.difficulty);
-        Assert.InRange(GameInfo.Health, role.healthMin - 1, role.healthMax - 1);
-        Assert.InRange(GameInfo.Money, role.moneyMin - 1, role.moneyMax - 1);
+        Assert.InRange(GameInfo.Health, role.healthMin, role.healthMax);
+        Assert.InRange(GameInfo.Money, role.moneyMin, role.moneyMax);
         Assert.Equal("第0天", Play.TextOf("DayText"));
         Assert.Equal("8", Play.TextOf("HourText"));
         Assert.Equal(GameInfo.Money + " 元", Play.TextOf("MoneyText"));
