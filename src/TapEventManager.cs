@@ -15,7 +15,7 @@ public class TapEventManager : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetMouseButton(0))
+        if (Input.GetMouseButtonDown(0))
         {
             TapEvent.Invoke();
         }

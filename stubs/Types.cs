@@ -153,11 +153,6 @@ namespace UnityEngine
         {
             return button == 0 && Engine.mouseDown;
         }
-
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && Engine.mouseDown;
-        }
     }
 
     public static class Debug

@@ -32,7 +32,7 @@ public class LibraryTests
     }
 
     [Fact]
-    public void TapEventFiresOnlyWhileThePointerIsHeld()
+    public void TapEventFiresOncePerTap()
     {
         Play.Start();
         int taps = 0;
