@@ -101,16 +101,15 @@ namespace UnityEngine
         {
             get
             {
-                // Adds 0.5 and then truncates toward zero: 10 × 1.06 gives 11, while -10 × 1.06 =
-                // -10.6 becomes -10.1 and gives -10.
-                return (int)(money * coefficient + 0.5f);
+                // Rounds to the nearest whole unit: 10 × 1.06 gives 11 and -10 × 1.06 = -10.6 gives -11.
+                return (int)System.Math.Floor(money * coefficient + 0.5f);
             }
         }
 
         public int GetFood
         {
             get {
-                return (int)(food * coefficient + 0.5f);
+                return (int)System.Math.Floor(food * coefficient + 0.5f);
             }
         }
 
