@@ -41,7 +41,7 @@ public class GameManager : MonoBehaviour
             if(!GameInfo.LoadGame())
             {
                 InitEventInfos();
-                InitNewnews();
+                InitNewsInfos();
                 InitRole();
                 setEndDay();
             }
@@ -49,7 +49,7 @@ public class GameManager : MonoBehaviour
         else
         {
             InitEventInfos();
-            InitNewnews();
+            InitNewsInfos();
             InitRole();
             //在初始化角色数据完成后，随机生成结束天数（读取的存档沿用其结束天数）。
             setEndDay();
@@ -204,7 +204,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// 初始化新闻信息表
     /// </summary>
-    private void InitNewnews()
+    private void InitNewsInfos()
     {
         Csv csv;
         try
