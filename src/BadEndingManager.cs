@@ -25,7 +25,7 @@ public class BadEndingManager : MonoBehaviour
         time += Time.deltaTime;
         if (time > 2 && Input.GetMouseButtonDown(0))
         {
-            GameInfo.deletSaveData();
+            GameInfo.deleteSaveData();
             SingletonMono<SceneChangingManager>.Instance.changeScene("MainMenu");
         }
     }

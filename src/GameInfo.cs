@@ -576,7 +576,7 @@ public static class GameInfo
         }
     }
 
-    public static void deletSaveData()
+    public static void deleteSaveData()
     {
         if (File.Exists(SavePath))
         {

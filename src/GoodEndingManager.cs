@@ -18,7 +18,7 @@ public class GoodEndingManager : MonoBehaviour
         time += Time.deltaTime;
         if (time > 2 && Input.GetMouseButtonDown(0))
         {
-            GameInfo.deletSaveData();
+            GameInfo.deleteSaveData();
             SingletonMono<SceneChangingManager>.Instance.changeScene("MainMenu");
         }
     }
