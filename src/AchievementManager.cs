@@ -70,11 +70,11 @@ public class AchievementManager : SingletonMono<AchievementManager>
 
         for (int i = 0; i < count; i++)
         {
-            int id = (int)csv.row[i]["ID"];
-            string name = (string)csv.row[i]["成就名称"];
-            string description = (string)csv.row[i]["成就描述"];
-            string jobLimit = (string)csv.row[i]["职业限定"];
-            bool isAfterEnd = ((string)csv.row[i]["是否为结局后"] == "是")? true:false;
+            int id = csv.row[i]["ID"];
+            string name = csv.row[i]["成就名称"];
+            string description = csv.row[i]["成就描述"];
+            string jobLimit = csv.row[i]["职业限定"];
+            bool isAfterEnd = (string)csv.row[i]["是否为结局后"] == "是";
             int jobLimitVal = setJobLimit(jobLimit);
             
 
@@ -210,7 +210,7 @@ public class AchievementManager : SingletonMono<AchievementManager>
             achis[10].IsEffective = false;
         }
 
-        if ((float)sadTime / (float)totalTime < 0.8)
+        if ((float)sadTime / totalTime < 0.8)
         {
             achis[11].IsEffective = false;
         }

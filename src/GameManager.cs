@@ -184,7 +184,7 @@ public class GameManager : MonoBehaviour
             GameEventInfo eventInfo = null;
             try
             {
-                eventInfo = new GameEventInfo(csv, (int)row["ID"]);
+                eventInfo = new GameEventInfo(csv, row["ID"]);
             }
             catch(KeyNotFoundException e)
             {
@@ -222,7 +222,7 @@ public class GameManager : MonoBehaviour
             NewsInfo newsInfo = null;
             try
             {
-                newsInfo = new NewsInfo(csv, (int)row["ID"]);
+                newsInfo = new NewsInfo(csv, row["ID"]);
             }
             catch (KeyNotFoundException e)
             {
@@ -264,7 +264,7 @@ public class GameManager : MonoBehaviour
             {
                 if((int)row["难度"] == GameInfo.difficulty)
                 {
-                    roleIds.Add((int)row["ID"]);
+                    roleIds.Add(row["ID"]);
                 }
             }
             catch(KeyNotFoundException e)

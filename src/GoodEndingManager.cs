@@ -31,14 +31,14 @@ public class GoodEndingManager : MonoBehaviour
 
         for (int i = 0; i < count; i++)
         {
-            int id = (int)csv.row[i]["ID"];
-            string name = (string)csv.row[i]["结局名称"];
-            int Hmin = (int)csv.row[i]["健康值条件范围下限"];
-            int Hmax = (int)csv.row[i]["健康值条件范围上限"];
-            int Fmin = (int)csv.row[i]["饥饿度条件范围下限"];
-            int Fmax = (int)csv.row[i]["饥饿度条件范围上限"];
-            int Mmin = (int)csv.row[i]["心情值条件范围下限"];
-            int Mmax = (int)csv.row[i]["心情值条件范围上限"];
+            int id = csv.row[i]["ID"];
+            string name = csv.row[i]["结局名称"];
+            int Hmin = csv.row[i]["健康值条件范围下限"];
+            int Hmax = csv.row[i]["健康值条件范围上限"];
+            int Fmin = csv.row[i]["饥饿度条件范围下限"];
+            int Fmax = csv.row[i]["饥饿度条件范围上限"];
+            int Mmin = csv.row[i]["心情值条件范围下限"];
+            int Mmax = csv.row[i]["心情值条件范围上限"];
 
             int health = SingletonMono<SceneChangingManager>.Instance.EV.health;
             int hungry = SingletonMono<SceneChangingManager>.Instance.EV.hungry;
