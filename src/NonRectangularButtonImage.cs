@@ -37,7 +37,7 @@ public class NonRectangularButtonImage : Image
     //hits the visible parts of our image.
     public override bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera)
     {
-        return Polygon.OverlapPoint((Vector2)eventCamera.ScreenToWorldPoint((Vector3)screenPoint));
+        return Polygon.OverlapPoint(eventCamera.ScreenToWorldPoint(screenPoint));
     }
 
 }
