@@ -39,26 +39,26 @@ namespace UnityEngine
                 return;
             // Rows are rounded up: 7 buttons at width 3 give 3 rows and 9 buttons, and Init later
             // blanks the two spare ones.
-            int hight;
+            int rows;
             if (count % width == 0)
-                hight = count / width;
+                rows = count / width;
             else
-                hight = count / width + 1;
+                rows = count / width + 1;
             table = new List<List<Button>>();
-            for (int i = 0; i < hight; i++)
+            for (int i = 0; i < rows; i++)
             {
                 table.Add(new List<Button>());
                 for (int j = 0; j < width; j++)
                     table[i].Add(UnityEngine.Object.Instantiate(gameObject).GetComponent<Button>());
             }
-            foreach (var hights in table)
-                foreach (var button in hights)
+            foreach (var row in table)
+                foreach (var button in row)
                     button.transform.SetParent(self);
             //自动设置以使得按钮适应
-            RectTransform selfChile = gameObject.GetComponent<RectTransform>();
+            RectTransform childRect = gameObject.GetComponent<RectTransform>();
             this.self= self.GetComponent<RectTransform>();
             // The grid keeps the container's width and takes the prototype's height once per row.
-            SetSize(this.self.sizeDelta.x, selfChile.sizeDelta.y * hight);
+            SetSize(this.self.sizeDelta.x, childRect.sizeDelta.y * rows);
             if (!self.GetComponent<CanvasGroup>())
                 canvasGroup = self.gameObject.AddComponent<CanvasGroup>();
             else
@@ -70,26 +70,26 @@ namespace UnityEngine
             parentSize = parentR.sizeDelta;
         }
 
-        public void SetSize(float width,float hight)
+        public void SetSize(float width,float height)
         {
             int hCount = 0;
-            foreach(var hights in table)
+            foreach(var row in table)
             {
                 int wCount = 0;
-                foreach (var widths in hights)
+                foreach (var button in row)
                 {
-                    RectTransform box = widths.GetComponent<RectTransform>();
+                    RectTransform box = button.GetComponent<RectTransform>();
                     // Column j of n sits at anchor and pivot j/(n-1). With three columns these are
                     // 0, 0.5 and 1, so the outer buttons sit against the edges and the middle one
                     // is centred. A single column is centred too.
-                    float x = hights.Count > 1 ? wCount * (1.0f / (hights.Count - 1)) : 0.5f;
+                    float x = row.Count > 1 ? wCount * (1.0f / (row.Count - 1)) : 0.5f;
                     box.anchorMin = new Vector2(x, 0);
                     box.anchorMax = new Vector2(x, 0);
                     box.pivot = new Vector2(x, 0);
                     // Row 0 is placed lowest, 25 units above the bottom, and each later row sits
                     // one row height higher.
-                    box.anchoredPosition = new Vector2(0, hCount * (hight/table.Count)+25);
-                    box.sizeDelta = new Vector2(width / hights.Count, hight/table.Count);
+                    box.anchoredPosition = new Vector2(0, hCount * (height/table.Count)+25);
+                    box.sizeDelta = new Vector2(width / row.Count, height/table.Count);
                     wCount++;
                 }
                 hCount++;
@@ -196,9 +196,9 @@ namespace UnityEngine
 
         public IEnumerator<Button> GetEnumerator()
         {
-            foreach (var hights in table)
-                foreach (var width in hights)
-                    yield return width;
+            foreach (var row in table)
+                foreach (var button in row)
+                    yield return button;
         }
 
         IEnumerator IEnumerable.GetEnumerator()
