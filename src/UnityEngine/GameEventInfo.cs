@@ -219,26 +219,26 @@ namespace UnityEngine
         /// <returns></returns>
         public string ToStringEvent()
         {
-            int money;
+            int cost;
             string unit;
             // Tests the raw field but shows the scaled value, negated so that a cost of -10 reads
             // as 10 followed by the unit.
             if (this.money != 0)
             {
-                money = GetMoney;
+                cost = GetMoney;
                 unit = moneyUnit;
             }
             else
             if (food != 0)
             {
-                money = GetFood;
+                cost = GetFood;
                 unit = foodUnit;
             }
             else
             {
                 return name;
             }
-            return name + "(" + -money + unit + ")";
+            return name + "(" + -cost + unit + ")";
         }
         /// <summary>
         /// 询问窗口的显示
@@ -246,17 +246,17 @@ namespace UnityEngine
         /// <returns></returns>
         public string ToStringWindow()
         {
-            int money;
+            int cost;
             string unit;
             if (this.money != 0)
             {
-                money = GetMoney;
+                cost = GetMoney;
                 unit = moneyUnit;
             }
             else
             if (food != 0)
             {
-                money = GetFood;
+                cost = GetFood;
                 unit = foodUnit;
             }
             else
@@ -265,7 +265,7 @@ namespace UnityEngine
             }
             // Only the Hour part of the time cost is shown here, while the work prompt uses the
             // total hours.
-            return "确认是否要花费" + date.Hour + "小时和" + -money + unit + name + "?";
+            return "确认是否要花费" + date.Hour + "小时和" + -cost + unit + name + "?";
         }
         /// <summary>
         /// 工作显示
