@@ -61,12 +61,12 @@ public class AchievementInfo : MonoBehaviour, IPointerClickHandler
         }
     }
 
-    public void Init(int id, string name, string description, int JobLimit, bool isAfterEnd)
+    public void Init(int id, string name, string description, int jobLimit, bool isAfterEnd)
     {
         this.id = id;
         this.m_name = name;
         this.description = description;
-        this.jobLimit = JobLimit;
+        this.jobLimit = jobLimit;
         this.isAfterEnd = isAfterEnd;
 
         isEffective = false;
