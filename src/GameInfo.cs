@@ -354,10 +354,9 @@ public static class GameInfo
         {
             OnDate?.Invoke(value);
             // 判断时间是否是每天的八点，是将触发EverDay事件
-            Date endDate = value;
             Date startDate = date;
-            Date temp = endDate - startDate;
-            for(int i = 0; i < (int)temp; ++i)
+            int hours = value - startDate;
+            for(int i = 0; i < hours; ++i)
             {
                 startDate++;
                 if(startDate.Hour == 8)

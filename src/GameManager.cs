@@ -105,8 +105,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     private void EverDayEvent()
     {
-        Date gameDate = GameInfo.Date;
-        if(gameDate.Day >= GameInfo.EndDay)
+        if(GameInfo.Date.Day >= GameInfo.EndDay)
         {
             endGame();
             return;
