@@ -77,7 +77,7 @@ public abstract class EventButtonObject: MonoBehaviour
             {
                 if (Type == GameEventInfo.Type.work)
                 {
-                    foreach (int j in (List<int>)GameInfo.Role.WorkIds)
+                    foreach (int j in GameInfo.Role.WorkIds)
                     {
                         if (i.id % 1000 == j)
                         {
@@ -88,7 +88,7 @@ public abstract class EventButtonObject: MonoBehaviour
                 //游戏事件信息
                 else if (Type == GameEventInfo.Type.eat)
                 {
-                    foreach (int j in (List<int>)GameInfo.Role.EatIds)
+                    foreach (int j in GameInfo.Role.EatIds)
                     {
                         if (i.id % 1000 == j)
                         {
@@ -99,7 +99,7 @@ public abstract class EventButtonObject: MonoBehaviour
                 //游戏事件信息
                 else if (Type == GameEventInfo.Type.rest)
                 {
-                    foreach (int j in (List<int>)GameInfo.Role.RestIds)
+                    foreach (int j in GameInfo.Role.RestIds)
                     {
                         if (i.id % 1000 == j)
                         {
